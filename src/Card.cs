@@ -154,9 +154,9 @@ public class Card : MonoBehaviour
         float newWidth = card_sr.sprite.bounds.size.x * scaleX;
         float newHeight = card_sr.sprite.bounds.size.y * scaleY;
 
-        // Scale is the size ratio minus 1. A screen 1.5 times the original width gives an x scale
-        // of 0.5.
-        card_sr.transform.localScale = new Vector3(scaleX - 1, scaleY - 1, 1);
+        // Scale is the size ratio, as for the background. A screen 1.5 times the original width
+        // gives an x scale of 1.5.
+        card_sr.transform.localScale = new Vector3(scaleX, scaleY, 1);
     }
 
     public void moveCardTo(float x, float y)

@@ -139,7 +139,8 @@ public class CustomAd
             kucoinCode.setHidden(false);
             okBTN.setHidden(false);
             textLink.setHidden(false);
-            // Takes the box text at the moment the popup opens. true is returned only for this
+            // Takes the box text as the popup opens; checkKucoinOkBTN takes it again when Go is
+            // pressed, so a code typed meanwhile is the one sent. true is returned only for this
             // click.
             kuCode = kucoinCode.getTextValue();
             return true;
@@ -152,7 +153,9 @@ public class CustomAd
     {
         if (okBTN.getSingleClick())
         {
-            // Only ever set here, so the caller has to clear it.
+            // The code sent is the one in the box now. newCode is only ever set here, so the
+            // caller has to clear it.
+            kuCode = kucoinCode.getTextValue();
             newCode = true;
         }
     }

@@ -392,6 +392,11 @@ public class UButton {
 		return this.enabled;
 	}
 	
+	//renders the button with no offset
+	public bool render(){
+		return this.render(0.0f, 0.0f);
+	}
+	
 	/// <summary>
 	/// Returns true only in a frame where the button was clicked. A hidden button returns false and
 	/// neither draws nor updates its fade.

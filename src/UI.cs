@@ -1020,7 +1020,7 @@ public class UI : MonoBehaviour
 
         if (www.error == null)
         {
-            string balanceString = www.text;
+            string balanceString = www.text.Split('|')[0];
             int balance = int.Parse(balanceString);
             Debug.Log("Getting chips... " + balance);
             GameObject uiGO = GameObject.Find("UIGO");
@@ -1127,7 +1127,8 @@ public class UI : MonoBehaviour
         {
             closeBTN.setHidden (false);
         }
-        if(KuCoinAd.okBTN.getSingleClick())
+        KuCoinAd.checkKucoinOkBTN();
+        if(KuCoinAd.newCode)
         {
             Debug.Log("NEW CODE!!");
             KuCoinAd.newCode = false;
@@ -1600,6 +1601,7 @@ public class UI : MonoBehaviour
             twoPair.render ();
             jacksOrBetter.render ();
 
+            KuCoinAd.render ();
             pNotes.render();
             if(!walletUpdateInProgress)
             {

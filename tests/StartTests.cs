@@ -1,0 +1,42 @@
+using System.Linq;
+using Xunit;
+
+public class StartTests
+{
+    [Fact]
+    public void StartShowsTableBalancePatchNotesAndThePopupsUntilAccepted()
+    {
+        using (Table t = new Table(accepted: false))
+        {
+            Player.MakeScene();
+            t.Run("wait 0.3");
+            Assert.Contains(t.Lines("label"), l => l.Contains(" Connecting."));
+            Assert.False(t.Shows("DealBTN_up"));
+
+            t.Run("wait 1");
+            Assert.Contains("sprite 0 0 600 1024 backgroundGO background", t.Screen);
+            Assert.Equal(Enumerable.Repeat("cardSpriteSheet_52", 5), t.Cards);
+            Assert.Contains(t.Lines("sprite"), l => l.Contains("DealBTN_GO DealBTN_up"));
+            Assert.True(t.Shows("00005000 chips"));
+            Assert.DoesNotContain(t.Lines("label"), l => l.Contains(" Connecting."));
+            foreach (string b in new[] { "rulesBTN", "bestHandBTN", "topCardGameBTN", "faqBTN", "walletBTN", "messageBTN" })
+                Assert.True(t.Shows("UI/" + b), b);
+            Assert.Contains(t.Lines("label"), l => l.EndsWith(t.Server.PatchNotes));
+            Assert.True(t.Shows("UI/EulaBG"));
+
+            t.Run("click 300 800");
+            Assert.True(t.Device.Eula);
+            Assert.False(t.Device.Privacy);
+            Assert.False(t.Shows("UI/EulaBG"));
+            Assert.True(t.Shows("UI/privacyBG"));
+
+            t.Run("click 300 800");
+            Assert.True(t.Device.Privacy);
+            Assert.False(t.Shows("UI/privacyBG"));
+
+            t.Restart();
+            Assert.True(t.Shows("00005000 chips"));
+            Assert.False(t.Shows("UI/EulaBG") || t.Shows("UI/privacyBG"));
+        }
+    }
+}
