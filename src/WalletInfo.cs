@@ -52,8 +52,9 @@ public class WalletInfo {
 		this.bgIMG = new UImage(string.Empty, x, y, bg);
 		this.bgIMG.setHidden(true);
 		
-		// setup a textbox to hold the wallet address.
-		this.walletAddress = new UTextBox("walletAddress", this.x + 100.0F, this.y + 15.0F, 310.0F, 30.0F, this.serverWalletAddress, false);
+		// setup a textbox to hold the wallet address, named per coin so that focus on one is not
+		// taken as focus on every row.
+		this.walletAddress = new UTextBox(walletName + "Address", this.x + 100.0F, this.y + 15.0F, 310.0F, 30.0F, this.serverWalletAddress, false);
 		this.walletAddress.setHidden(true);
 		this.walletAddress.setFontSize(27);
 		this.walletAddress.setFocusControl(false);

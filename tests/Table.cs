@@ -52,7 +52,7 @@ public class Table : IDisposable
 
     public string[] Lines(string kind) { return Screen.Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith(kind + " ")).ToArray(); }
 
-    public bool Shows(string what) { return Screen.Split('\n').Any(l => l.Trim().EndsWith(" " + what)); }
+    public bool Shows(string what) { return Screen.Split('\n').Any(l => l.TrimEnd('\r').EndsWith(" " + what)); }
 
     public string[] Cards { get { return Lines("sprite").Where(l => l.Contains(" cardGO ")).Select(l => l.Split(' ').Last()).ToArray(); } }
 
