@@ -17,7 +17,8 @@ namespace UnityEngine
 
     public class WWW
     {
-        static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+        // A connection a request, so that a stopped server is seen as stopped at once.
+        static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10), DefaultRequestHeaders = { ConnectionClose = true } };
         readonly Task<string> request;
         string failure;
 
