@@ -16,6 +16,9 @@ public class StartTests
             t.Run("wait 1");
             Assert.Contains("sprite 0 0 600 1024 backgroundGO background", t.Screen);
             Assert.Equal(Enumerable.Repeat("cardSpriteSheet_52", 5), t.Cards);
+            // Five card backs side by side, each the size of its art.
+            Assert.Contains("sprite 9 181 110 150 cardGO cardSpriteSheet_52", t.Screen);
+            Assert.Contains("sprite 481 181 110 150 cardGO cardSpriteSheet_52", t.Screen);
             Assert.Contains(t.Lines("sprite"), l => l.Contains("DealBTN_GO DealBTN_up"));
             Assert.True(t.Shows("00005000 chips"));
             Assert.DoesNotContain(t.Lines("label"), l => l.Contains(" Connecting."));

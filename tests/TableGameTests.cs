@@ -36,19 +36,19 @@ public class TableGameTests
     {
         using (Table t = new Table())
         {
-            t.Run("click 64 256");
+            t.Run("click 30 200");
             Assert.Equal("cardSpriteSheet_52", t.Cards[0]);
 
             t.Run(Deal, "wait 2");
             string first = t.Cards[0];
-            t.Run("click 64 256");
+            t.Run("click 30 200");
             Assert.Equal(first.Replace("card", "discard"), t.Cards[0]);
-            t.Run("click 64 256");
+            t.Run("click 30 200");
             Assert.Equal(first, t.Cards[0]);
 
             t.Run(Deal, "wait 2");
             string drawn = t.Cards[0];
-            t.Run("click 64 256");
+            t.Run("click 30 200");
             Assert.Equal(drawn, t.Cards[0]);
         }
     }
@@ -62,7 +62,7 @@ public class TableGameTests
             string[] dealt = t.Cards;
             lock (t.Server) t.Device.Deck.InsertRange(0, new[] { "A:H", "K:H", "Q:H" });
             // Keep cards 2 and 4, discard the others.
-            t.Run("click 64 256", "click 300 256", "click 536 256");
+            t.Run("click 30 200", "click 266 200", "click 502 200");
             t.Run(Deal, "wait 2");
             Assert.Equal(new[] { Sheet("A:H"), dealt[1], Sheet("K:H"), dealt[3], Sheet("Q:H") }, t.Cards);
             Assert.Contains("DealBTN_GO NewGameBTN_up", t.Screen);
@@ -80,7 +80,7 @@ public class TableGameTests
         {
             t.Run(Deal, "wait 2");
             lock (t.Server) t.Device.Deck.InsertRange(0, new[] { "J:C", "J:D", "3:S", "5:H", "8:C" });
-            foreach (int x in CardX) t.Run("click " + x + " 256");
+            foreach (int x in CardX) t.Run("click " + (x - 34) + " 200");
             t.Run(Deal, "wait 1.5");
             string pay = t.Lines("label").Single(l => l.EndsWith(" + 25"));
             t.Run("wait 0.5");
