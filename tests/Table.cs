@@ -37,7 +37,8 @@ public class Table : IDisposable
     {
         Player.MakeScene();
         Engine.Out = output;
-        Run("wait 1");
+        // The start's requests, the market prices last, are all answered by then.
+        Run("wait 1.5");
     }
 
     // Runs player commands; gives what the game printed meanwhile.

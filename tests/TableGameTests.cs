@@ -22,9 +22,9 @@ public class TableGameTests
         {
             Engine.Press(300, 512);
             Assert.Contains("DealBTN_GO DealBTN_down", t.Screen);
-            string printed = t.Run();
+            t.Run();
             Engine.Release();
-            printed = t.Run("wait 3");
+            string printed = t.Run("wait 3");
             Assert.Contains("ad: AdMob banner", printed);
             Assert.Equal(t.Device.Hand.Select(Sheet), t.Cards);
             Assert.Contains("DealBTN_GO DealBTN_up", t.Screen);
