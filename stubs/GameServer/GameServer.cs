@@ -105,9 +105,16 @@ public class GameServer
             using (StreamReader r = new StreamReader(context.Request.InputStream))
                 form.Add(HttpUtility.ParseQueryString(r.ReadToEnd()));
         string reply;
-        lock (this) reply = Reply(context.Request.Url.AbsolutePath, form);
-        context.Response.StatusCode = reply == null ? 404 : 200;
-        byte[] body = Encoding.UTF8.GetBytes(reply ?? "not found");
+        int status = 200;
+        try
+        {
+            lock (this) reply = Reply(context.Request.Url.AbsolutePath, form);
+            if (reply == null) { status = 404; reply = "not found"; }
+        }
+        catch (FormatException e) { status = 400; reply = e.Message; }
+        catch (ArgumentNullException e) { status = 400; reply = e.Message; }
+        context.Response.StatusCode = status;
+        byte[] body = Encoding.UTF8.GetBytes(reply);
         context.Response.OutputStream.Write(body, 0, body.Length);
         context.Response.Close();
     }
