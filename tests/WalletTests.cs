@@ -105,4 +105,23 @@ public class WalletTests
             Assert.True(t.Shows("Withdrawal requested"));
         }
     }
+
+    [Fact]
+    public void FewerThanThreeThousandChipsShowNoWithdrawButtonEvenAtTheCoinsMinimum()
+    {
+        using (Table t = new Table())
+        {
+            lock (t.Server)
+            {
+                t.Device.Wallets["Dogecoin"] = "DFewChips1";
+                // 2000 chips come to 20 DOGE, Dogecoin's minimum.
+                t.Device.Balance = 2000;
+            }
+            t.Restart();
+            t.Run(Wallets, NextPage);
+            Assert.True(t.Shows("DOGE: 20.000"));
+            Assert.False(RowShows(t, "Dogecoin", "UI/WalletInfo/withdraw"));
+            Assert.True(RowShows(t, "Dogecoin", "UI/WalletInfo/lowBalanceIMG"));
+        }
+    }
 }

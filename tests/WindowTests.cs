@@ -89,4 +89,19 @@ public class WindowTests
             Assert.True(UnityEngine.Engine.Quitting);
         }
     }
+
+    [Fact]
+    public void ASecondClickWithinHalfASecondIsADoubleClickAndLeavesTheWindowAsItIs()
+    {
+        using (Table t = new Table())
+        {
+            for (int i = 0; i < 2; i++)
+            {
+                UnityEngine.Engine.Press(35, 989);
+                UnityEngine.Engine.Release();
+            }
+            t.Run("wait 0.2");
+            Assert.True(t.Shows("UI/rulesBG"));
+        }
+    }
 }
