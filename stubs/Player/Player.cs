@@ -21,19 +21,26 @@ public static class Player
     {
         string[] words = line.Trim().Split(' ', 2);
         string rest = words.Length > 1 ? words[1] : string.Empty;
-        switch (words[0])
+        try
         {
-            case "click":
-                string[] xy = rest.Split(' ');
-                Engine.Click(float.Parse(xy[0]), float.Parse(xy[1]));
-                break;
-            case "type": Engine.TypeText(rest); break;
-            case "key": Engine.Key((KeyCode)Enum.Parse(typeof(KeyCode), rest)); break;
-            case "wait": Engine.Wait(float.Parse(rest)); break;
-            case "screen": Engine.Out.WriteLine(Engine.Listing()); break;
-            case "quit": return false;
-            case "": break;
-            default: Engine.Out.WriteLine("unknown command: " + line); break;
+            switch (words[0])
+            {
+                case "click":
+                    string[] xy = rest.Split(' ');
+                    Engine.Click(float.Parse(xy[0]), float.Parse(xy[1]));
+                    break;
+                case "type": Engine.TypeText(rest); break;
+                case "key": Engine.Key((KeyCode)Enum.Parse(typeof(KeyCode), rest)); break;
+                case "wait": Engine.Wait(float.Parse(rest)); break;
+                case "screen": Engine.Out.WriteLine(Engine.Listing()); break;
+                case "quit": return false;
+                case "": break;
+                default: Engine.Out.WriteLine("unknown command: " + line); break;
+            }
+        }
+        catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
+        {
+            Engine.Out.WriteLine("bad command: " + line);
         }
         return !Engine.Quitting;
     }
