@@ -2,7 +2,6 @@
 // the order of a frame, coroutines, the mouse over sprites, the commands that drive input, and
 // the screen listing of what the last frame drew.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;

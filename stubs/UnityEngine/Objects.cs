@@ -225,7 +225,6 @@ namespace UnityEngine
     public class Coroutine : YieldInstruction
     {
         internal IEnumerator routine;
-        internal MonoBehaviour owner;
         internal object waitingFor;
         internal int sinceFrame;
         internal float until;
@@ -246,7 +245,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            Coroutine c = new Coroutine { routine = routine, owner = this };
+            Coroutine c = new Coroutine { routine = routine };
             Engine.coroutines.Add(c);
             Engine.Step(c);
             return c;
