@@ -20,6 +20,8 @@ namespace UnityEngine
         internal static bool quit;
         static int frame;
         static List<string> screen = new List<string>();
+        // Each script type's Start, Update, OnGUI and OnMouseOver, looked up once.
+        static readonly Dictionary<(Type, string), MethodInfo> callbacks = new Dictionary<(Type, string), MethodInfo>();
 
         public static bool Quitting { get { return quit; } }
 
@@ -80,7 +82,9 @@ namespace UnityEngine
         // An exception ends only the call that threw it, as in Unity.
         static void Call(MonoBehaviour b, string method)
         {
-            MethodInfo m = b.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes);
+            MethodInfo m;
+            if (!callbacks.TryGetValue((b.GetType(), method), out m))
+                callbacks[(b.GetType(), method)] = m = b.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes);
             if (m == null) return;
             try { m.Invoke(b, null); }
             catch (TargetInvocationException e) { Report(e.InnerException); }
@@ -120,11 +124,12 @@ namespace UnityEngine
         // One world unit is 102.4 pixels; the origin is the screen's centre.
         static Rect ScreenRect(GameObject o, Sprite s)
         {
-            float unit = Screen.height / (Camera.main.orthographicSize * 2);
+            float unit = Camera.main.pixelsPerUnit;
             float w = Math.Abs(s.bounds.size.x * o.transform.localScale.x) * unit;
             float h = Math.Abs(s.bounds.size.y * o.transform.localScale.y) * unit;
-            Vector3 p = o.transform.position;
-            return new Rect(Screen.width / 2f + p.x * unit - w / 2, Screen.height / 2f - p.y * unit - h / 2, w, h);
+            // Unity's screen points have y up; the listing's have it down.
+            Vector3 c = Camera.main.WorldToScreenPoint(o.transform.position);
+            return new Rect(c.x - w / 2, Screen.height - c.y - h / 2, w, h);
         }
 
         static IEnumerable<GameObject> Drawn()

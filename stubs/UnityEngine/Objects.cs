@@ -175,9 +175,10 @@ namespace UnityEngine
 
         // Orthographic, looking at the origin: the origin is the screen's centre (y up, as Unity's
         // screen points are).
+        internal float pixelsPerUnit { get { return Screen.height / (orthographicSize * 2); } }
+
         public Vector3 WorldToScreenPoint(Vector3 p)
         {
-            float pixelsPerUnit = Screen.height / (orthographicSize * 2);
             return new Vector3(Screen.width / 2f + p.x * pixelsPerUnit, Screen.height / 2f + p.y * pixelsPerUnit, p.z);
         }
     }
