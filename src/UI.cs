@@ -1243,7 +1243,7 @@ public class UI : MonoBehaviour
                 }
             }
         } 
-        else 
+        else if (messageBG.getHidden ()) 
         {
             leftButton.setHidden (true);
             rightButton.setHidden (true);
@@ -1643,7 +1643,7 @@ public class UI : MonoBehaviour
             }
             else
             {
-                dealBTNGO.transform.position = showDealBTNLoc;
+                toggleDealButton ();
             }
 
 

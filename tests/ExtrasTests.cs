@@ -28,6 +28,21 @@ public class ExtrasTests
         }
     }
 
+    [Fact]
+    public void MessagesKeepThePageArrowsThatTheWalletsLeftOnPageOne()
+    {
+        using (Table t = new Table())
+        {
+            t.Run("click 375 989", "click 490 850", "click 475 989");
+            Assert.True(t.Shows("UI/leftArrow"));
+            Assert.True(t.Shows("1"));
+            Assert.False(t.Device.Messages.Any(m => t.Shows(m.Title)));
+            t.Run("click 127 850");
+            Assert.True(t.Shows("0"));
+            Assert.True(t.Device.Messages.All(m => t.Shows(m.Title)));
+        }
+    }
+
     static int Timer(Table t)
     {
         string[] mmss = t.Lines("label").Single(l => l.StartsWith("label 335 660 ")).Split(' ').Last().Split(':');

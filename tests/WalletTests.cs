@@ -74,6 +74,19 @@ public class WalletTests
     }
 
     [Fact]
+    public void AnAddressBoxOverTheDealButtonTakesTheAddressAndDealsNoHand()
+    {
+        using (Table t = new Table())
+        {
+            t.Run(Wallets, NextPage);
+            string printed = t.Run("click 300 530", "type DVergeRow4", "wait 0.2", "click 300 845");
+            Assert.Equal("DVergeRow4", t.Device.Wallets["Verge"]);
+            Assert.DoesNotContain("ad: AdMob banner", printed);
+            Assert.All(t.Cards, c => Assert.Equal("cardSpriteSheet_52", c));
+        }
+    }
+
+    [Fact]
     public void WithdrawAsksForConfirmationThenEmptiesTheBalanceAndAddsAMessage()
     {
         using (Table t = new Table())
