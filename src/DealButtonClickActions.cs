@@ -35,9 +35,14 @@ public class DealButtonClickActions : MonoBehaviour
     {
         RequestInterstitial();
         Chartboost.didFailToLoadInterstitial += failedInterstitialLoad;
+        rewardVid = RewardBasedVideoAd.Instance;
         showDealBTNLoc = new Vector3(0f, 0f, -7f);
         hideDealBTNLoc = new Vector3(100f, 100f, 0f);
     }//end Start
+    void OnDestroy()
+    {
+        Chartboost.didFailToLoadInterstitial -= failedInterstitialLoad;
+    }//end OnDestroy
     void Update()
     {
         if (payPlayer)
@@ -111,7 +116,7 @@ public class DealButtonClickActions : MonoBehaviour
         }////end if(Input.GetMouseButtonUp(0))
         else if(Input.GetMouseButtonDown(0) && !dealButtonHidden)
         {
-            coords += Input.GetTouch(0).position.x + ":" + Input.GetTouch(0).position.y + "|";
+            coords += Input.mousePosition.x + ":" + Input.mousePosition.y + "|";
             count++;
             if(count == 5)
             {
@@ -266,6 +271,10 @@ public class DealButtonClickActions : MonoBehaviour
             yield return null;
         }//end while
         yield return www;
+        if(www.error != null)
+        {
+            yield break;
+        }//end if
         while(!gotCardsFromServer)
         {
             yield return new WaitForSeconds(1);
@@ -448,6 +457,7 @@ public class DealButtonClickActions : MonoBehaviour
     }
     void Interstitial_OnAdClosed(object sender, EventArgs e)
     {
+        interstitial.Destroy();
         RequestInterstitial();
         payPlayer = true;
     }//end Interstitial_OnAdClosed

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 using UnityEngine.UI;
 
 /// <summary>
@@ -107,7 +108,7 @@ public class Main : MonoBehaviour{
 			string[] data = www.text.Split('|');
 			int playerBalance = int.Parse (data [0]);
 			Debug.Log ("Version: " + data [1]);
-			double chipVal = double.Parse (data [2]);
+			double chipVal = double.Parse (data [2], CultureInfo.InvariantCulture);
 
 			GameObject uiGO = GameObject.Find ("UIGO");
 			if (uiGO != null) {
@@ -118,7 +119,7 @@ public class Main : MonoBehaviour{
 
 					// Flags the client only when its version is lower than the server's; a higher
 					// client version passes.
-					if (version < float.Parse (data [1])) {
+					if (version < float.Parse (data [1], CultureInfo.InvariantCulture)) {
 						isWrongVersion = true;
 						Debug.Log ("Incorrect version!");
 						ui.setIncorrectVersion ();

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Chip icon plus balance text padded to seven digits.
+/// Chip icon plus balance text padded to eight digits.
 /// </summary>
 public class PlayerChipBalance {
 	UImage icon;
@@ -16,7 +16,7 @@ public class PlayerChipBalance {
 		this.icon = new UImage (string.Empty, 0, 0, t);
 
 		this.balance = new UTextBox (string.Empty, icon.getWidth() + 10, 0, 200, 35, "0000", false);
-		this.balance.setTextValue ("0000000 chips");
+		this.balance.setTextValue ("00000000 chips");
 		this.balance.setFontColor ("#FFFFFF");
 		this.balance.setFontSize (35);
 		this.balance.setFocusControl (true);

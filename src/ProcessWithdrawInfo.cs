@@ -41,11 +41,11 @@ public class ProcessWithdrawInfo{
 
 	private void setURL(string coinType){
 		
-		// Bitcoin, Ethereum and unknown coins leave url null, so the view button has no address to
-		// open.
+		// Bitcoin, Ethereum, Verge and unknown coins leave url null, so their view button stays
+		// hidden.
 		switch (coinType){
 		
-		case "Reddcoin": this.url = "https://live.reddcoin.com/address/" + this.walletAddress;
+		case "ReddCoin": this.url = "https://live.reddcoin.com/address/" + this.walletAddress;
 			break;
 
 		case "Bitcore": this.url = "https://chainz.cryptoid.info/btx/address.dws?" + this.walletAddress +".htm";
@@ -171,6 +171,6 @@ public class ProcessWithdrawInfo{
 		this.address.setHidden (b);
 		this.totalChips.setHidden (b);
 		this.totalCoins.setHidden (b);
-		this.viewBTN.setHidden (b);
+		this.viewBTN.setHidden (b || this.url == null);
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using GoogleMobileAds.Api;
 
@@ -112,7 +113,7 @@ public class UI : MonoBehaviour
     IEnumerator getRecentWithdrawsFromServer()
     {
         String url = "https://game-server.example/GetRecentWithdraws.php";
-        www = new WWW(url);
+        WWW www = new WWW(url);
         yield return www;
         if(www.text.Length > 5)
         {
@@ -150,7 +151,7 @@ public class UI : MonoBehaviour
     {
 
         String url = "https://game-server.example/GetPots.php";
-        www = new WWW(url);
+        WWW www = new WWW(url);
         StartCoroutine(waitForPots(www));
         yield return null;
     }
@@ -223,8 +224,8 @@ public class UI : MonoBehaviour
                 char[] delimiters2 = {':'};
                 String[] coinInfo = coinChunks[i].Split(delimiters2);
                 cryptopiaCoinNames[i] = coinInfo[0];
-                marketValue[i] = double.Parse(coinInfo[1]);
-                cryptopiaMinWithdraws[i] = double.Parse(coinInfo[2]);
+                marketValue[i] = double.Parse(coinInfo[1], CultureInfo.InvariantCulture);
+                cryptopiaMinWithdraws[i] = double.Parse(coinInfo[2], CultureInfo.InvariantCulture);
                 yield return null;
 
             }
@@ -409,18 +410,17 @@ public class UI : MonoBehaviour
         while(mainGO == null)
         {
             yield return null;
-
+            mainGO = GameObject.Find("MainGO");
         }
         Main main = mainGO.GetComponent<Main>();
         while(main == null)
         {
-            
-
-            if(main.isCorrectVersion())
-            {
-                setIncorrectVersion();
-            }
             yield return null;
+            main = mainGO.GetComponent<Main>();
+        }
+        if(main.isCorrectVersion())
+        {
+            setIncorrectVersion();
         }
 
         Texture rulesBTNTxt=  Resources.Load<Texture>("UI/rulesBTN");
@@ -743,7 +743,7 @@ public class UI : MonoBehaviour
             rewardYesBTN.setHidden (true);
             rewardNoBTN.setHidden (true);
             loadRewardVideoBTN.setHidden (true);
-            allWindowsClosed = true;
+            allWindowsClosed = false;
             mPanel.setHidden (true);
             mPanel.hideWalletInfo (true);
             rulesBG.setHidden (true);
@@ -1270,7 +1270,7 @@ public class UI : MonoBehaviour
         WWWForm form = new WWWForm();
         form.AddField("deviceID", SystemInfo.deviceUniqueIdentifier);
         form.AddField ("id","1982");
-        www = new WWW(url,form);
+        WWW www = new WWW(url,form);
         yield return www;
         Debug.Log ("WWW(updateServerPrivacyPolicy): " + www.text);
     }
@@ -1282,7 +1282,7 @@ public class UI : MonoBehaviour
         WWWForm form = new WWWForm();
         form.AddField("deviceID", SystemInfo.deviceUniqueIdentifier);
         form.AddField ("id","1982");
-        www = new WWW(url,form);
+        WWW www = new WWW(url,form);
         yield return www;
         Debug.Log ("WWW(updateServerEULA): " + www.text);
     }
@@ -1396,12 +1396,11 @@ public class UI : MonoBehaviour
 
     IEnumerator withdrawResponse(WWW www)
     {
-        yield return null;
+        yield return www;
 
         if(www.error == null)
         {
             //Here we can output to the UI the response from the server..
-            yield return www;
             Debug.Log(www.text);
             chipBalance.resetChips ();
             wallets.setWalletValues (chipBalance.getChipCount (), chipValue);
@@ -1433,7 +1432,7 @@ public class UI : MonoBehaviour
                     string v = w[1];
                     if(t.Contains("free"))
                     {
-                        chipValue = double.Parse (w[1]);
+                        chipValue = double.Parse (w[1], CultureInfo.InvariantCulture);
                     }
                     else
                     {
@@ -1516,6 +1515,11 @@ public class UI : MonoBehaviour
         {
             dealBTNGO.transform.position = showDealBTNLoc;
         }
+    }
+
+    void OnDestroy()
+    {
+        ChartboostSDK.Chartboost.didCompleteRewardedVideo -= HandleOnAdReward;
     }
 
     private void setAllMessagesHidden(bool b)

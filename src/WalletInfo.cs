@@ -118,13 +118,13 @@ public class WalletInfo {
 	}
 	
 	public void setMinWithdrawAmmount(string[] names, double minWithdraw){
-		// Making sure the min withdrawal is set correctly for the coin.
-		string temp = coinName.ToUpper ();
+		// Making sure the min withdrawal is set correctly for the coin: names holds tickers.
+		string temp = getCoinTicker (coinName);
 		temp.Trim ();
 		for (int i = 0; i < names.Length; i++) {
 			string tempp = names[i].ToUpper();
 			tempp.Trim();
-			if(temp.Contains(coinName.ToUpper())){
+			if(tempp.Contains(temp)){
 				minWithdrawAmmount = minWithdraw;
 				break;
 			}

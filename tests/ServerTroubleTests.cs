@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 // What the player sees when the server is newer, away at the start, or gone before a deal.
@@ -29,7 +30,7 @@ public class ServerTroubleTests
         {
             Assert.True(t.Shows("UI/Popup/ConnectionFailed"));
             Assert.True(t.Shows("UI/Popup/retryBTN"));
-            Assert.True(t.Shows("0000000 chips"));
+            Assert.True(t.Shows("00000000 chips"));
             t.Device.Wallets["Bitcoin"] = "1AfterRetry";
 
             t.Server.Start(t.Port);
@@ -56,6 +57,26 @@ public class ServerTroubleTests
             t.Run(Retry);
             Assert.False(t.Shows("UI/Popup/dealButtonClickFailedBG"));
             Assert.False(t.Shows("UI/Popup/retryBTN"));
+        }
+    }
+
+    [Fact]
+    public void AFailedDrawIsNotDrawnLaterAndTheNextDealBringsTheServersHand()
+    {
+        using (Table t = new Table())
+        {
+            t.Run("click 300 512", "wait 2");
+            t.Server.Stop();
+            t.Run("click 300 512", "wait 2", Retry);
+            GameServer back = new GameServer();
+            try
+            {
+                back.Start(t.Port);
+                t.Run("click 300 512", "wait 3");
+                Assert.Equal(back.DeviceOf(t.DeviceId).Hand.Select(TableGameTests.Sheet), t.Cards);
+                Assert.Contains("DealBTN_GO DealBTN_up", t.Screen);
+            }
+            finally { back.Stop(); }
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using Xunit;
 
@@ -40,6 +41,20 @@ public class StartTests
             t.Restart();
             Assert.True(t.Shows("00005000 chips"));
             Assert.False(t.Shows("UI/EulaBG") || t.Shows("UI/privacyBG"));
+        }
+    }
+
+    [Fact]
+    public void ADeviceThatWritesDecimalCommasReadsTheServersDecimalPoints()
+    {
+        using (Table t = new Table())
+        {
+            Player.MakeScene();
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            t.Run("wait 1.5");
+            Assert.False(t.Shows("UI/Popup/wrongVersion"));
+            t.Run("click 375 989");
+            Assert.True(t.Shows("BTC: 0,00010000"));
         }
     }
 }

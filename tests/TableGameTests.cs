@@ -8,7 +8,7 @@ public class TableGameTests
     const string Deal = "click 300 512";
     static readonly int[] CardX = { 64, 182, 300, 418, 536 };
 
-    static string Sheet(string card)
+    public static string Sheet(string card)
     {
         string[] vs = { "A", "K", "Q", "J", "10", "9", "8", "7", "6", "5", "4", "3", "2" };
         string[] v = card.Split(':');

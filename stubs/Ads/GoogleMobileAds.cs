@@ -36,6 +36,8 @@ namespace GoogleMobileAds.Api
             Debug.Log("ad: AdMob interstitial shown");
             if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
         }
+
+        public void Destroy() { }
     }
 
     public class BannerView

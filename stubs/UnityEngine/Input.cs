@@ -7,11 +7,6 @@ namespace UnityEngine
         KeypadEnter
     }
 
-    public struct Touch
-    {
-        public Vector2 position;
-    }
-
     public static class Input
     {
         internal static bool down, held, up;
@@ -23,10 +18,5 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) { return button == 0 && held; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
         public static bool GetKeyUp(KeyCode key) { return keyUp == key; }
-
-        public static Touch GetTouch(int index)
-        {
-            return new Touch { position = new Vector2(mousePosition.x, mousePosition.y) };
-        }
     }
 }
