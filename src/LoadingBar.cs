@@ -5,7 +5,7 @@ public class LoadingBar:MonoBehaviour {
 	private UImage[] frames;
 	private int frame;
 	private UTextBox serverMSG;
-	private bool hide = true;
+	private bool hide = false;
 	void Start () {
 		float x = 110.0f;
 		float y = 570.0f;
@@ -48,6 +48,9 @@ public class LoadingBar:MonoBehaviour {
 	}
 	
 	public void render() {
+		if(hide) {
+			return;
+		}
 		for(int i = 0; i < 3; i ++) {
 			frames[i].render();
 			if(!frames[i].getHidden()) {

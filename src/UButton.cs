@@ -241,9 +241,8 @@ public class UButton {
 	
 	private void setSingleClick(bool b){
 		this.singleClick = b;
-		// Every call flips a toggle's state whatever b is, and that includes the false passed from
-		// acknowledgeClicks. Callers that must not change the toggle should not go through this
-		// setter.
+		// Every call flips a toggle's state whatever b is, so acknowledgeClicks, which must not
+		// change the toggle, does not go through this setter.
 		if(getToggle()){
 			setButtonDown(!getButtonDown());
 		}
@@ -434,7 +433,10 @@ public class UButton {
 			//if this button is a toggle, render the toggle button,
 			// if this button is not a toggle, render the non-toggle button
 			if(this.getToggle()){
-				return this.renderToggle();
+				// The fade tint is reset after drawing, as on the non-toggle path.
+				bool clicked = this.renderToggle();
+				GUI.color = new Color(1,1,1,1);
+				return clicked;
 			}
 			else{
 				return this.renderNonToggle();
@@ -530,7 +532,7 @@ public class UButton {
 				this.mouseOver = true;//---else you touch a button, roll over another, and release
 									//--- the too button will touch the button you rolled over instead
 				//if the button is clicked
-				if(GUI.Button(this.getRect(),this.getActiveMouseDownTexture(), this.getStyle())){
+				if(GUI.Button(this.getRect(),this.getActiveMouseDownTexture(), this.getStyle()) && this.getEnabled()){
 					// The colour is reset after drawing so the highlight or fade tint does not
 					// leak into later GUI calls.
 					GUI.color = new Color(1,1,1,1);
@@ -548,7 +550,7 @@ public class UButton {
 					GUI.color = new Color(0,1,0,0.7f);
 				}
 				//if the button is clicked
-				if(GUI.Button(this.getRect(),this.getActiveMouseOverTexture(), this.getStyle())){
+				if(GUI.Button(this.getRect(),this.getActiveMouseOverTexture(), this.getStyle()) && this.getEnabled()){
 					GUI.color = new Color(1,1,1,1);
 					return this.buttonClicked();
 				}
@@ -568,7 +570,7 @@ public class UButton {
 					GUI.color = new Color(0,1,0,0.7f);
 				}
 			//if the button is clicked
-			if(GUI.Button(this.getRect(),this.getActiveTexture(), this.getStyle())){
+			if(GUI.Button(this.getRect(),this.getActiveTexture(), this.getStyle()) && this.getEnabled()){
 				GUI.color = new Color(1,1,1,1);
 				return this.buttonClicked();
 			}
@@ -582,10 +584,12 @@ public class UButton {
 	
 	//also, add the offset of the group if this button belongs to a group
 	public bool isRectContained(float xOffset, float yOffset){
-		float mousex = Input.mousePosition.x - winX;
+		// The rect is in the 600x1024 reference units that GUI.matrix scales, so the mouse is
+		// scaled back from screen pixels.
+		float mousex = (Input.mousePosition.x - winX) * 600f / Screen.width;
 		// Input puts its origin at the bottom-left and IMGUI at the top-left, so y is flipped
 		// before the window origin is subtracted.
-		float mousey = Screen.height - Input.mousePosition.y - winY;
+		float mousey = (Screen.height - Input.mousePosition.y - winY) * 1024f / Screen.height;
 		//Check x value -- is the mouse cursor between the horizontal bounds
 		//of the button?
 		if((this.x + xOffset) < mousex && mousex < (this.x + xOffset + this.width)){
@@ -637,7 +641,7 @@ public class UButton {
 	//mouseOver, since it will always be true/false as we mouse over/off a button, will be verified if it's true
 	//or not each run
 	public void acknowledgeClicks(){
-		this.setSingleClick(false);
+		this.singleClick = false;
 		this.setDoubleClick(false);
 	}
 	
@@ -671,6 +675,10 @@ public class UButton {
 	}
 	
 	public void createButtonTextures(){
+		// A missing texture, or one that is not a Texture2D, leaves the current images untouched.
+		if(!(this.getTexture() is Texture2D)){
+			return;
+		}
 		//TOGGLE BUTTON INITIAL STATES
 		int buttonState = 0;
 		Texture t;

@@ -208,8 +208,8 @@ public class UImage
         // The offsets are a point tested against rect, not an offset added to it.
         Vector2 inputPosition = new Vector2(xOffset, yOffset);
 
-        //if our mouse pointer has entered our rect
-        if (rect.Contains(inputPosition))
+        //if our mouse pointer has entered our rect; a mirrored rect has a negative width
+        if (rect.Contains(inputPosition, true))
         {
             return true;
         }
@@ -220,12 +220,12 @@ public class UImage
     public bool isMousedOver()
     {
         // Input.mousePosition has its origin at the bottom left while rect is in GUI space with
-        // origin at the top left, so this test only matches leftMouseOver() when the image is
-        // placed symmetrically.
-        Vector2 inputPosition = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
+        // origin at the top left, so y is flipped, and both are scaled back from screen pixels
+        // to the 600x1024 layout, as in leftMouseOver().
+        Vector2 inputPosition = new Vector2(Input.mousePosition.x * 600 / Screen.width, (Screen.height - Input.mousePosition.y) * 1024 / Screen.height);
 
-        //if our mouse pointer has entered our rect
-        if (rect.Contains(inputPosition))
+        //if our mouse pointer has entered our rect; a mirrored rect has a negative width
+        if (rect.Contains(inputPosition, true))
         {
             return true;
         }
@@ -681,9 +681,8 @@ public class UImage
             setMouseUp(true);
             return true;
         }
-        // Every call with no release this frame sets mouseDown to true, whether or not the button
-        // is held.
-        setMouseDown(true);
+        // With no release this frame, mouseDown tells whether the button is held.
+        setMouseDown(Input.GetMouseButton(0));
         setMouseUp(false);
         return false;
     }
@@ -723,7 +722,7 @@ public class UImage
     bool leftMouseBTNDown()
     {
         int leftMouse = 0; //the number in v3 is the left mouse, MAC users? i dunno.
-        setMouseDown(true);
+        setMouseDown(Input.GetMouseButton(leftMouse));
         return Input.GetMouseButton(leftMouse);
     }
 
@@ -734,10 +733,12 @@ public class UImage
     /// <returns><c>true</c>, if mouse over was lefted, <c>false</c> otherwise.</returns>
     bool leftMouseOver()
     {
-        float mouseX = Input.mousePosition.x;
+        // The image is drawn in the 600x1024 layout that GUI.matrix scales to the screen, so the
+        // mouse is scaled back from screen pixels.
+        float mouseX = Input.mousePosition.x * 600 / Screen.width;
         // Screen y is flipped to the GUI top-left origin; winX and winY shift the bounds for an
         // image drawn inside a window.
-        float mouseY = Screen.height - Input.mousePosition.y; //have to flip because windows is upper left
+        float mouseY = (Screen.height - Input.mousePosition.y) * 1024 / Screen.height; //have to flip because windows is upper left
         // Strict comparisons, so a mouse exactly on an edge counts as outside.
         if (x + winX < mouseX && mouseX < (x + winX + width) && (y + winY) < mouseY && mouseY < (y + winY + height))
         {

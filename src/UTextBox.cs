@@ -435,6 +435,10 @@ public class UTextBox
             pix[i] = c;
         }
        
+       if (style.normal.background != null)
+       {
+           UnityEngine.Object.Destroy(style.normal.background);
+       }
        Texture2D texture =new Texture2D((int)rect.width,(int)rect.height);
 
        texture.SetPixels(pix);
@@ -582,6 +586,7 @@ public class UTextBox
 	public void setHeight(float h)
 	{
 		height = h;
+		setRect ();
 	}
 	
 	/// <summary>

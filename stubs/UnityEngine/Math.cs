@@ -41,9 +41,12 @@ namespace UnityEngine
     {
         public float x, y, width, height;
         public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-        // A negative width (a mirrored UImage) covers the same area as its positive twin.
-        public bool Contains(Vector2 p)
+        // A negative width or height holds no point, unless allowInverse: then it covers the same
+        // area as its positive twin (a mirrored UImage).
+        public bool Contains(Vector2 p) { return Contains(p, false); }
+        public bool Contains(Vector2 p, bool allowInverse)
         {
+            if (!allowInverse) return p.x >= x && p.x < x + width && p.y >= y && p.y < y + height;
             float left = Math.Min(x, x + width), top = Math.Min(y, y + height);
             return p.x >= left && p.x < left + Math.Abs(width) && p.y >= top && p.y < top + Math.Abs(height);
         }

@@ -13,6 +13,9 @@ namespace UnityEngine
     public class Object
     {
         public string name;
+
+        // No native memory is held here, so there is nothing to free.
+        public static void Destroy(Object obj) { }
     }
 
     public class GameObject : Object
