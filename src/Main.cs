@@ -135,9 +135,9 @@ public class Main : MonoBehaviour{
 	}
 
 	/// <summary>
-	/// Returns true when the version is wrong, despite the name.
+	/// Returns true when the server's version is newer than this client's.
 	/// </summary>
-	public bool isCorrectVersion(){
+	public bool isIncorrectVersion(){
 		return isWrongVersion;
 	}
 

@@ -417,11 +417,11 @@ public class UButton {
 				
 				}
 			}
-			float screenAR = 600f;
+			float screenWidth = 600f;
 			float screenHeight = 1024f;
 			// The GUI is authored for a 600x1024 reference screen. On a 1200x2048 screen both
 			// scales are 2, so rects and mouse bounds stay in reference units.
-			float scaleX = Screen.width / screenAR;
+			float scaleX = Screen.width / screenWidth;
 			// This overwrites the global GUI.matrix for every later IMGUI call in the same pass.
 			GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(scaleX,Screen.height/screenHeight,1));
 			// The tint is only applied while partly transparent; at full alpha GUI.color is left
@@ -807,8 +807,8 @@ public class UButton {
 		if(time > 0){
 			// The constant is 1/255. Alpha changes by timeStep once per render call, so a full
 			// fade takes 255*time calls. For time 2 the step is 1/510, which means 510 calls.
-			float desiredFPS = 0.003921569f;//fade by 255 values in a second, every second
-			this.timeStep = desiredFPS / time;
+			float alphaStep = 0.003921569f;//fade by 255 values in a second, every second
+			this.timeStep = alphaStep / time;
 		}
 		else{
 			// A zero or negative time jumps straight to fully transparent.
@@ -820,8 +820,8 @@ public class UButton {
 		this.fadeImageIn = true;//set this flag so that a routine resetting the buttons manually won't kill the time step
 		this.fadeImageOut = false;
 		if(time > 0){
-			float desiredFPS = 0.003921569f;//fade by 255 values in a second, every second
-			this.timeStep = desiredFPS / time;
+			float alphaStep = 0.003921569f;//fade by 255 values in a second, every second
+			this.timeStep = alphaStep / time;
 		}
 		else{
 			// A zero or negative time jumps straight to fully opaque.

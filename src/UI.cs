@@ -199,7 +199,7 @@ public class UI : MonoBehaviour
         yield return null;
     }
 
-    IEnumerator getMinimumWithdraws2()
+    IEnumerator getMinimumWithdrawsFromServer()
     {
         String url = "https://game-server.example/getCoinValues.php";
 
@@ -418,7 +418,7 @@ public class UI : MonoBehaviour
             yield return null;
             main = mainGO.GetComponent<Main>();
         }
-        if(main.isCorrectVersion())
+        if(main.isIncorrectVersion())
         {
             setIncorrectVersion();
         }
@@ -576,7 +576,7 @@ public class UI : MonoBehaviour
         helpBTN.setHidden (true);
         loadBar = gameObject.AddComponent<LoadingBar>();
         chipBalance = new PlayerChipBalance ();
-        StartCoroutine("getMinimumWithdraws2");
+        StartCoroutine("getMinimumWithdrawsFromServer");
         StartCoroutine("getWalletAddressesFromServer");
 		StartCoroutine("getWalletValues");
         setPanelUIHidden (true);
@@ -1188,7 +1188,7 @@ public class UI : MonoBehaviour
                 www = new WWW(url,form);
                 StartCoroutine("WaitForRequest");
                 StartCoroutine("getMessagesFromServer");
-                StartCoroutine("getMinimumWithdraws2");
+                StartCoroutine("getMinimumWithdrawsFromServer");
                 StartCoroutine("getWalletAddressesFromServer");
                 StartCoroutine("getWalletValues");
             }
@@ -1733,11 +1733,11 @@ public class UI : MonoBehaviour
     public void loadRewardBasedAd()
     {
         String AD_UNIT_ID = "YOUR_AD_UNIT_ID";
-        AndroidJavaClass obj = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject ja = obj.GetStatic<AndroidJavaObject>("currentActivity");
-        AndroidJavaObject contextResolver = ja.Call<AndroidJavaObject> ("getContentResolver");
+        AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaObject contentResolver = currentActivity.Call<AndroidJavaObject> ("getContentResolver");
         AndroidJavaClass secureClass = new AndroidJavaClass ("android.provider.Settings$Secure");
-        var deviceID = secureClass.CallStatic<string> ("getString",contextResolver,"android_id");
+        var deviceID = secureClass.CallStatic<string> ("getString",contentResolver,"android_id");
         request = new  AdRequest.Builder().Build();
         rewardBasedVideoAd.LoadAd (request,AD_UNIT_ID);
     }
@@ -1774,29 +1774,29 @@ public class UI : MonoBehaviour
 
         if (www.text != "-1") 
         {
-            string[] s = www.text.Split ('|');
-            string[] s2 = s [0].Split (' '); //Splits server parameters by space...
-            string[] s3 = s2 [0].Split ('-'); //splits year month day
-            string[] s4 = s2 [1].Split (':'); //splits hour mintues seconds
-            int curYear = int.Parse (s3 [0]);
-            int curMoth = int.Parse (s3 [1]);
-            int curDay = int.Parse (s3 [2]);
-            int curHour = int.Parse (s4 [0]);
-            int curMin = int.Parse (s4 [1]);
-            int curSec = int.Parse (s4 [2]);
-            DateTime oldDate = new DateTime (curYear, curMoth, curDay, curHour, curMin, curSec);
+            string[] stamps = www.text.Split ('|');
+            string[] stampParts = stamps [0].Split (' '); //Splits server parameters by space...
+            string[] dateParts = stampParts [0].Split ('-'); //splits year month day
+            string[] timeParts = stampParts [1].Split (':'); //splits hour mintues seconds
+            int curYear = int.Parse (dateParts [0]);
+            int curMonth = int.Parse (dateParts [1]);
+            int curDay = int.Parse (dateParts [2]);
+            int curHour = int.Parse (timeParts [0]);
+            int curMin = int.Parse (timeParts [1]);
+            int curSec = int.Parse (timeParts [2]);
+            DateTime oldDate = new DateTime (curYear, curMonth, curDay, curHour, curMin, curSec);
 
 
-            s2 = s[1].Split (' '); //Splits server parameters by space...
-            s3 = s2 [0].Split ('-'); //splits year month day
-            s4 = s2 [1].Split (':'); //splits hour mintues seconds
-            curYear = int.Parse (s3 [0]);
-            curMoth = int.Parse (s3 [1]);
-            curDay = int.Parse (s3 [2]);
-            curHour = int.Parse (s4 [0]);
-            curMin = int.Parse (s4 [1]);
-            curSec = int.Parse (s4 [2]);
-            DateTime dT = new DateTime (curYear, curMoth, curDay, curHour, curMin, curSec);
+            stampParts = stamps[1].Split (' '); //Splits server parameters by space...
+            dateParts = stampParts [0].Split ('-'); //splits year month day
+            timeParts = stampParts [1].Split (':'); //splits hour mintues seconds
+            curYear = int.Parse (dateParts [0]);
+            curMonth = int.Parse (dateParts [1]);
+            curDay = int.Parse (dateParts [2]);
+            curHour = int.Parse (timeParts [0]);
+            curMin = int.Parse (timeParts [1]);
+            curSec = int.Parse (timeParts [2]);
+            DateTime dT = new DateTime (curYear, curMonth, curDay, curHour, curMin, curSec);
             TimeSpan timeDifference = dT - oldDate;
             if (timeDifference.Days > 0 || timeDifference.Hours > 0 || timeDifference.Minutes > 15) 
             {

@@ -413,16 +413,16 @@ public class UImage
 
         // Integer division drops any remainder: a 100 px wide sheet in 3 columns gives 33 px cells
         // and leaves the last pixel unused.
-        int totalCellCountX = cTexture.width / numCellColumns;
-        int totalCellCountY = cTexture.height / numCellRows;
+        int cellWidth = cTexture.width / numCellColumns;
+        int cellHeight = cTexture.height / numCellRows;
 
-        int xLoc = totalCellCountX * column;
+        int xLoc = cellWidth * column;
         // GetPixels counts rows from the bottom of the texture, so row 0 is the bottom strip of
         // the sheet.
-        int yLoc = totalCellCountY * row;
+        int yLoc = cellHeight * row;
 
-        Color[] cPixels = cTexture.GetPixels(xLoc, yLoc, totalCellCountX, totalCellCountY);
-        Texture2D cropTex = new Texture2D(totalCellCountX, totalCellCountY);
+        Color[] cPixels = cTexture.GetPixels(xLoc, yLoc, cellWidth, cellHeight);
+        Texture2D cropTex = new Texture2D(cellWidth, cellHeight);
 
         cropTex.SetPixels(cPixels);
         cropTex.Apply();
@@ -438,8 +438,8 @@ public class UImage
 
     public void render()
     {
-        float rotate = 0;
-        bool screenFixed = true;
+        float imageAspect = 0;
+        bool alphaBlend = true;
 
         //Don't waste cycles
         if (!getHidden())
@@ -487,7 +487,7 @@ public class UImage
             if (alpha < 1)
                 GUI.color = new Color(red, green, blue, alpha);
 			GUI.depth = depth;
-            GUI.DrawTexture(getRect(), getActiveTexture(), ScaleMode.StretchToFill, screenFixed, rotate);
+            GUI.DrawTexture(getRect(), getActiveTexture(), ScaleMode.StretchToFill, alphaBlend, imageAspect);
             // GUI.color is global state, so it is reset to opaque white so later controls are not
             // tinted.
             GUI.color = new Color(1f, 1f, 1f, 1f);

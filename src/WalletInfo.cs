@@ -119,12 +119,12 @@ public class WalletInfo {
 	
 	public void setMinWithdrawAmmount(string[] names, double minWithdraw){
 		// Making sure the min withdrawal is set correctly for the coin: names holds tickers.
-		string temp = getCoinTicker (coinName);
-		temp.Trim ();
+		string ticker = getCoinTicker (coinName);
+		ticker.Trim ();
 		for (int i = 0; i < names.Length; i++) {
-			string tempp = names[i].ToUpper();
-			tempp.Trim();
-			if(tempp.Contains(temp)){
+			string name = names[i].ToUpper();
+			name.Trim();
+			if(name.Contains(ticker)){
 				minWithdrawAmmount = minWithdraw;
 				break;
 			}
