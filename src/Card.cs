@@ -42,7 +42,7 @@ public class Card : MonoBehaviour
         cardGO.GetComponent<SpriteRenderer>().sprite = cards[52];
 
         // adds collider to the card gameObject
-        var poly = cardGO.AddComponent<PolygonCollider2D>();
+        cardGO.AddComponent<PolygonCollider2D>();
 
         // adds clickAction script to card gameObject
         ca = cardGO.AddComponent<ClickActions>();

@@ -100,7 +100,6 @@ public class DealButtonClickActions : MonoBehaviour
                 //discard selected cards and re-deal some
                 string url = "https://game-server.example/GetSecondHand2.php";
                 
-                string youHave = getHandFromCards();
                 WWWForm form = new WWWForm();
                 form.AddField("deviceID", SystemInfo.deviceUniqueIdentifier);
                 form.AddField("hand", getHandFromCards());

@@ -12,11 +12,11 @@ public class LoadingBar:MonoBehaviour {
 		frames = new UImage[3];
 		Texture tex ;
 		tex = (Texture)Resources.Load("UI/LoadingBar/frame_0",typeof(Texture));
-		frames[0] = new UImage("", (float)x, (float)y, (Texture)tex);
+		frames[0] = new UImage("", x, y, tex);
 		tex = (Texture)Resources.Load("UI/LoadingBar/frame_1",typeof(Texture));
-		frames[1] = new UImage("", (float)x, (float)y, (Texture)tex);
+		frames[1] = new UImage("", x, y, tex);
 		tex = (Texture)Resources.Load("UI/LoadingBar/frame_2",typeof(Texture));
-		frames[2] = new UImage("", (float)x, (float)y, (Texture)tex);
+		frames[2] = new UImage("", x, y, tex);
 		// The coroutine runs to its first yield immediately, so all three frames must exist before
 		// this call.
 		StartCoroutine("updateLoadingBar");

@@ -57,8 +57,8 @@ public class Main : MonoBehaviour{
 
 		// Integer division: a texture 1050 px wide gives 10, not 10.5, so sizes are whole world
 		// units. The Y line also reads position.x.
-		float ImageSizeX = (float)bgGameObject.transform.position.x + (bgImageWidth / 100);
-		float ImageSizeY = (float)bgGameObject.transform.position.x + (bgImageHeight / 100);
+		float ImageSizeX = bgGameObject.transform.position.x + (bgImageWidth / 100);
+		float ImageSizeY = bgGameObject.transform.position.x + (bgImageHeight / 100);
 
 		Vector3 imageScreenSizeWorldPoint = Camera.main.WorldToScreenPoint(new Vector3(ImageSizeX , ImageSizeY ,0));
 

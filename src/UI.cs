@@ -221,8 +221,7 @@ public class UI : MonoBehaviour
             cryptopiaMinWithdraws = new double[coinChunks.Length];
             for(int i = 0; i < coinChunks.Length-1; i++)
             {
-                char[] delimiters2 = {':'};
-                String[] coinInfo = coinChunks[i].Split(delimiters2);
+                String[] coinInfo = coinChunks[i].Split(':');
                 cryptopiaCoinNames[i] = coinInfo[0];
                 marketValue[i] = double.Parse(coinInfo[1], CultureInfo.InvariantCulture);
                 cryptopiaMinWithdraws[i] = double.Parse(coinInfo[2], CultureInfo.InvariantCulture);
@@ -315,12 +314,9 @@ public class UI : MonoBehaviour
             {
                 int msgLen = msgArray.Length;
                 if (cntr < msgLen - 1) {
-                    char[] delimiters2 = {'|'};
-
-
-                    String[] message = msg.Split (delimiters2);
+                    String[] message = msg.Split ('|');
 		
-                    MessageBar mB = new MessageBar (cntr, 105, (200 + (cntr % 6) * 95 - 0 / 50 * 15), message [0], message [1], message [2], message [3], message [4]);
+                    MessageBar mB = new MessageBar (cntr, 105, (200 + (cntr % 6) * 95), message [0], message [1], message [2], message [3], message [4]);
                     if (!mB.wasViewed ()) {
                         newMessageIMG.setHidden (false);
                     }

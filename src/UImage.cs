@@ -540,7 +540,7 @@ public class UImage
         {
             // The step is per render call: with time 2, each call moves alpha by 1/510, so a full
             // fade takes 510 calls.
-            timeStep = (float)(1 / 255f) / time;
+            timeStep = 1 / 255f / time;
         }
         else
             alpha = 0;
@@ -556,7 +556,7 @@ public class UImage
         fadeImageOut = false;
         if (time > 0)
         {
-            timeStep = (float)(1 / 255f) / time;
+            timeStep = 1 / 255f / time;
         }
         else
             alpha = 1;

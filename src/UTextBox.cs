@@ -510,23 +510,11 @@ public class UTextBox
 
             // Each pair is high digit times 16 plus low digit: "#FF8000" gives 255, 128, 0, scaled
             // to 1, about 0.5 and 0.
-            int red = getHexValue(chars[1]) * 16;
-            int rgbTemp = getHexValue(chars[2]);
-            int r = red + rgbTemp;
+            int r = getHexValue(chars[1]) * 16 + getHexValue(chars[2]);
+            int g = getHexValue(chars[3]) * 16 + getHexValue(chars[4]);
+            int b = getHexValue(chars[5]) * 16 + getHexValue(chars[6]);
 
-            int green = getHexValue(chars[3]) * 16;
-            int temp = getHexValue(chars[4]);
-            int g = green + temp;
-
-            int blue = getHexValue(chars[5]) * 16;
-            int temper = getHexValue(chars[6]);
-            int b = blue + temper;
-
-            float red2 = r / 255f;
-            float green2 = g / 255f;
-            float blue2 = b / 255f;
-
-            setFontColor(red2, green2, blue2);
+            setFontColor(r / 255f, g / 255f, b / 255f);
         }
 
     }
@@ -693,7 +681,7 @@ public class UTextBox
         if (time > 0)
         {
             // Per render call step, same as UImage: time 1 gives 255 calls for a full fade.
-            timeStep = (float)(1 / 255.0) / time;
+            timeStep = 1 / 255f / time;
         }
         else
             alpha = 0;
@@ -710,7 +698,7 @@ public class UTextBox
         fadeImageOut = false;
         if (time > 0)
         {
-            timeStep = (float)(1 / 255.0) / time;
+            timeStep = 1 / 255f / time;
         }
         else
             alpha = 1;

@@ -36,8 +36,6 @@ public class WalletClickActions : MonoBehaviour {
 	private void HideShowWalletInfo(){
 		GameObject walletInfo = GameObject.Find ("WalletInfoGO");
 		GameObject walletBar = GameObject.Find ("BTC_BG_BarGO");
-		// uiGO is found but not used.
-		GameObject uiGO = GameObject.Find ("UIGO");
 		//Hide the textlable click the area again to make it go away.
 		if (walletInfo != null) {
 			walletInfo.GetComponent<SpriteRenderer> ().enabled = show;
