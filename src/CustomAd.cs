@@ -166,7 +166,7 @@ public class CustomAd
     {
         // Alternates 0, 1, 0, matching the two frames.
         currentFrame++;
-        currentFrame = currentFrame % 2;
+        currentFrame = currentFrame % KucoinFrames.Length;
     }
 
     // hides the background frames of the ad

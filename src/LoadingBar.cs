@@ -37,7 +37,7 @@ public class LoadingBar:MonoBehaviour {
 			// frame starts at 0 and advances before a frame is shown, so the first visible frame
 			// is frame_1 and the cycle runs 1, 2, 0.
 			frame ++;
-			frame %= 3;
+			frame %= frames.Length;
 			frames[frame].setHidden(false);
 			yield return new WaitForSeconds(.2f);
 		}
@@ -51,7 +51,7 @@ public class LoadingBar:MonoBehaviour {
 		if(hide) {
 			return;
 		}
-		for(int i = 0; i < 3; i ++) {
+		for(int i = 0; i < frames.Length; i ++) {
 			frames[i].render();
 			if(!frames[i].getHidden()) {
 				string periods = ".";

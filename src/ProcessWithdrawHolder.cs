@@ -18,7 +18,7 @@ public class ProcessWithdrawHolder {
 	/// </summary>
 	public void setProcessWithdrawInfos(string s){
 		string[] p = s.Split ('|');
-		for (int i = 0; i < 5; i++) {
+		for (int i = 0; i < this.pwIs.Length; i++) {
 			string[] inner = p[i].Split ('%');
 
 			string chips = inner [0];
@@ -31,7 +31,7 @@ public class ProcessWithdrawHolder {
 	}
 
 	public void render(){
-		for (int i = 0; i < 5; i++) {
+		for (int i = 0; i < this.pwIs.Length; i++) {
 			if (this.pwIs [i] != null) {
 				this.pwIs [i].render ();
 			}
@@ -39,7 +39,7 @@ public class ProcessWithdrawHolder {
 	}
 
 	public void update(){
-		for (int i = 0; i < 5; i++) {
+		for (int i = 0; i < this.pwIs.Length; i++) {
 			if (this.pwIs [i] != null) {
 				this.pwIs [i].update ();
 			}
@@ -47,7 +47,7 @@ public class ProcessWithdrawHolder {
 	}
 
 	public void setHidden(bool b){
-		for (int i = 0; i < 5; i++) {
+		for (int i = 0; i < this.pwIs.Length; i++) {
 			if (this.pwIs [i] != null) {
 				this.pwIs [i].setHidden(b);
 			}
