@@ -807,7 +807,7 @@ public class UButton {
 		if(time > 0){
 			// The constant is 1/255. Alpha changes by timeStep once per render call, so a full
 			// fade takes 255*time calls. For time 2 the step is 1/510, which means 510 calls.
-			float alphaStep = 0.003921569f;//fade by 255 values in a second, every second
+			float alphaStep = 1 / 255f;//fade by 255 values in a second, every second
 			this.timeStep = alphaStep / time;
 		}
 		else{
@@ -820,7 +820,7 @@ public class UButton {
 		this.fadeImageIn = true;//set this flag so that a routine resetting the buttons manually won't kill the time step
 		this.fadeImageOut = false;
 		if(time > 0){
-			float alphaStep = 0.003921569f;//fade by 255 values in a second, every second
+			float alphaStep = 1 / 255f;//fade by 255 values in a second, every second
 			this.timeStep = alphaStep / time;
 		}
 		else{
